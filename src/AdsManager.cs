@@ -6,13 +6,6 @@ using System.Linq;
 using System.Runtime.InteropServices;
 
 
-public enum RewardType {
-	None,
-	Coins,
-	WatchToResume,
-	DoubleReward
-}
-
 public enum ReachedPage {
 	Menu,
 	TrainSelection,
@@ -360,7 +353,7 @@ public class AdsManager : ReadXML
 	public void ShowRewardedVideo(RewardType type){
 		currentRewardType = type;
 		if (isUnityVideoOnTop) {
-			if (type != RewardType.None && !UnityVideoHandler.Instance.ShowRewardedAd () || !UnityVideoHandler.Instance.ShowSkippableAd ()) {
+			if (type != RewardType.None ? !UnityVideoHandler.Instance.ShowRewardedAd () : !UnityVideoHandler.Instance.ShowSkippableAd ()) {
 				if (!VungleAdsHandler.Instance.ShowRewardAd ()) {
 					AdmobHandler.Instance.RequestRewardBasedVideo ();
 				}

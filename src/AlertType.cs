@@ -1,0 +1,6 @@
+public enum AlertType {
+	None,
+	Quit,
+	Rate,
+	Share
+}
