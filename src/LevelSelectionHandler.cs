@@ -10,8 +10,9 @@ public class LevelSelectionHandler : MonoBehaviour {
 	}
 
 	public void SetLockForImages () {
+		int unlocked = PlayerPrefs.GetInt (GlobalVariables.sTotalUnlockedLevels, 1);
 		for (int i = 0; i < levelLocks.Length; i++) {
-			levelLocks [i].SetActive (i + 1 > PlayerPrefs.GetInt (GlobalVariables.sTotalUnlockedLevels, 1));
+			levelLocks [i].SetActive (i + 1 > unlocked);
 		}
 	}
 

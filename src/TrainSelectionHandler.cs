@@ -20,8 +20,9 @@ public class TrainSelectionHandler : MonoBehaviour {
 
 	public string watchSuccess () {
 		int train = GlobalVariables.i_CurrentTrainSelected;
-		PlayerPrefs.SetInt ("TrainVideosWatched" + train, PlayerPrefs.GetInt ("TrainVideosWatched" + train) + 1);
-		int left = videosToUnlock [train] - PlayerPrefs.GetInt ("TrainVideosWatched" + train);
+		string watched = "TrainVideosWatched" + train;
+		PlayerPrefs.SetInt (watched, PlayerPrefs.GetInt (watched) + 1);
+		int left = videosToUnlock [train] - PlayerPrefs.GetInt (watched);
 		if (left > 0) {
 			return left.ToString ();
 		}
